@@ -5,10 +5,13 @@ using Xunit;
 // The engine stand-in is one static world, so tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on a clean engine with its own data folder.</summary>
-public abstract class GameTest
+/// <summary>Each test starts on a clean engine with its own data folder, and fails if a script the
+/// engine called threw (Unity would only have logged it).</summary>
+public abstract class GameTest : System.IDisposable
 {
     protected GameTest() => Host.Reset();
+
+    public virtual void Dispose() => Assert.Empty(Host.Errors);
 
     /// <summary>Starts Gameplay with the level selected, as the level select screen does, with the
     /// persistent SoundManager the main menu leaves behind; runs the first frame.</summary>

@@ -245,6 +245,12 @@ namespace UnityEngine
             }
         }
 
+        internal static object CallWith(MonoBehaviour mb, string name, params object[] args)
+        {
+            try { return Find(mb.GetType(), name, args.Length)?.Invoke(mb, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+        }
+
         internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
         {
             if (!go.activeInHierarchy) return;

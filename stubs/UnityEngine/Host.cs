@@ -69,6 +69,13 @@ namespace UnityStandIn
 
         public static void SetPointer(Vector3 position) => UnityEngine.Input.mousePosition = position;
 
+        /// <summary>The camera has rendered: its scripts get OnRenderImage(source, destination).</summary>
+        public static void Render(Camera camera, RenderTexture source, RenderTexture destination)
+        {
+            foreach (var mb in camera.go.components.OfType<MonoBehaviour>().ToArray())
+                if (mb.live) Engine.CallWith(mb, "OnRenderImage", source, destination);
+        }
+
         /// <summary>Delivers a pointer event to an active object: its enabled EventTriggers' entries of
         /// that type and its enabled components' handlers for it.</summary>
         public static void Pointer(GameObject target, EventTriggerType type, PointerEventData data)
