@@ -111,8 +111,8 @@ public class DataContainer : MonoBehaviour
         data.Database.NAME = NameFeild.text;
         // int.Parse throws on empty or non-numeric age text.
         data.Database.AGE = int.Parse(age.text);
-        // Gender is stored as the dropdown index as a string.
-        data.Database.GENDER = GenderFeild.value.ToString();
+        // Gender is stored as "1" for Male and "2" for Female, as Start reads it.
+        data.Database.GENDER = (GenderFeild.value + 1).ToString();
         DataManager.Instance.Save(data);
     }
 
