@@ -11,6 +11,7 @@ public class DestroyOnContact : MonoBehaviour
     {
         if (other.gameObject.name.Contains(contactObjectName))
         {
+            RecordBloodPressure();
         }
     }
 
