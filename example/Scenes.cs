@@ -113,6 +113,8 @@ public static class Scenes
         manager.leftJoystick = Make<LeftJoystick>("LeftJoystick").gameObject;
         Wire(manager.leftJoystick.GetComponent<LeftJoystick>());
         manager.levelCompleteNextButton = Make("LevelCompleteNextButton", manager);
+        // The levels show objectivePanel and OK hides levelObjective: one panel, under both names.
+        manager.objectivePanel = manager.levelObjective = Make("ObjectivePanel", manager, false);
         manager.objectives = new[]
         {
             "Take the injured boy to the hospital in the ambulance",

@@ -8,8 +8,7 @@ public class LevelTests : GameTest
 {
     SchoolDoctorGameManager game;
 
-    /// <summary>The last level started (any others first, each by Next); the objective panel the
-    /// levels show is the one OK hides.</summary>
+    /// <summary>The last level started (any others first, each by Next).</summary>
     T Start<T>(params int[] levels) where T : CustomSceneManager
     {
         game = StartGameplay(levels[0]);
@@ -20,7 +19,6 @@ public class LevelTests : GameTest
             Host.Run(0.04f);
             game = SchoolDoctorGameManager.instance;
         }
-        game.objectivePanel = game.levelObjective;
         Host.Frame();
         game.ObjectiveOK();
         ReportManager.instance.saveBtn.SetActive(true);
