@@ -40,7 +40,7 @@ public class iTween : MonoBehaviour
     void Update()
     {
         elapsed += Time.deltaTime;
-        float t = duration <= 0 ? 1 : Mathf.Clamp01(elapsed / duration);
+        float t = elapsed + 1e-4f >= duration ? 1 : elapsed / duration;
         Value = Vector3.Lerp(from, to, t);
         if (t >= 1) Destroy(this);
     }
