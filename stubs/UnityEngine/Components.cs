@@ -24,10 +24,7 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) { }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) => new Shader { name = name };
-    }
+    public class Shader : Object { }
 
     public class Material : Object
     {
@@ -185,8 +182,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -204,7 +199,7 @@ namespace UnityEngine
                     if (box is BoxCollider c && c.enabled && Hit(origin, d, c.bounds, out float t) && t < best)
                     {
                         best = t;
-                        hitInfo = new RaycastHit { collider = c, point = origin + d * t, distance = t };
+                        hitInfo = new RaycastHit { collider = c };
                     }
             }
             return hitInfo.collider != null;

@@ -35,7 +35,6 @@ namespace UnityEngine
         public static float deltaTime => Engine.deltaTime;
         public static float fixedDeltaTime => Engine.FixedStep * Engine.timeScale;
         public static float unscaledDeltaTime => Engine.unscaledDeltaTime;
-        public static float time => (float)Engine.time;
         public static float realtimeSinceStartup => (float)Engine.realtime;
         public static float timeScale { get => Engine.timeScale; set => Engine.timeScale = value; }
     }

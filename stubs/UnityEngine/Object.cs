@@ -112,8 +112,6 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Engine.RefreshBehaviour(mb);
             }
         }
-
-        public bool isActiveAndEnabled => enabledFlag && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -133,7 +131,6 @@ namespace UnityEngine
         /// <summary>Stops only the coroutines that were started with this name.</summary>
         public void StopCoroutine(string methodName) => Engine.StopRoutines(r => r.owner == (object)this && r.name == methodName);
         public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(r => r.owner == (object)this && r.body == routine);
-        public void StopCoroutine(Coroutine routine) => Engine.StopRoutines(r => r == routine);
         public void StopAllCoroutines() => Engine.StopRoutines(r => r.owner == (object)this);
     }
 
@@ -159,6 +156,5 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 }
