@@ -1,8 +1,5 @@
 // Stand-in for UnityEngine.EventSystems: the event data, handler interfaces and EventTrigger that the
 // game's scripts use; the host delivers pointer events with Host.Pointer.
-using System;
-using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -26,18 +23,7 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
-    /// <summary>Calls its entries' listeners for the events it receives, while active and enabled.</summary>
-    public class EventTrigger : MonoBehaviour
-    {
-        [Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
-
-        [Serializable]
-        public class Entry
-        {
-            public EventTriggerType eventID;
-            public TriggerEvent callback = new TriggerEvent();
-        }
-
-        public List<Entry> triggers = new List<Entry>();
-    }
+    /// <summary>The scene wires its entries to the scripts' drag methods; the scripts only switch it
+    /// on and off.</summary>
+    public class EventTrigger : MonoBehaviour { }
 }

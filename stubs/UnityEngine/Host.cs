@@ -76,16 +76,13 @@ namespace UnityStandIn
                 if (mb.live) Engine.CallWith(mb, "OnRenderImage", source, destination);
         }
 
-        /// <summary>Delivers a pointer event to an active object: its enabled EventTriggers' entries of
-        /// that type and its enabled components' handlers for it.</summary>
+        /// <summary>Delivers a pointer event to an active object's enabled handlers for it.</summary>
         public static void Pointer(GameObject target, EventTriggerType type, PointerEventData data)
         {
             if (!target.activeInHierarchy) return;
             foreach (var c in target.components.ToArray())
             {
                 if (c.destroyed || c is Behaviour b && !b.enabled) continue;
-                if (c is EventTrigger trigger)
-                    foreach (var entry in trigger.triggers.Where(e => e.eventID == type).ToArray()) entry.callback.Invoke(data);
                 switch (type)
                 {
                     case EventTriggerType.PointerEnter: (c as IPointerEnterHandler)?.OnPointerEnter(data); break;
