@@ -41,9 +41,10 @@ public class GameplayTests : GameTest
         LevelSelectionManager.selectedLevelNumber = 1;
         Host.LoadScene("Gameplay");
         var game = SchoolDoctorGameManager.instance;
-        (game.canTestLevels, game.Scenes[0].levelType) = (true, type);
+        (game.canTestLevels, game.Scenes[3].levelType) = (true, type);
+        typeof(SchoolDoctorGameManager).GetField("levelNumber", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(game, 3);
         Host.Frame();
-        Assert.True(game.Scenes[0] && !game.Scenes[1]);
+        Assert.True(game.Scenes[3] && !game.Scenes[1]);
         var hands = game.player.GetComponent<ThirdPersonCharacter>();
         (hands.onChair, hands.onDefib) = (!onChair, true);
         game.chair.SetActive(true);

@@ -65,6 +65,8 @@ public class LevelTests : GameTest
     {
         var level = Start<AmbulanceScene>(0);
         Assert.True(level.thirdPersonCharacter.onChair && level.wheelChair.activeSelf && level.wheelChairKid.activeSelf);
+        level.SetAutoCamTarget();
+        Assert.Same(level.carCamTarget, game.autoCam.Target);
         level.EnablePlayerInHospital();
         Assert.True(game.autoCam.Target == level.playerCameraTarget && game.player.transform.position == level.playerHospitalPosition.position);
 
@@ -102,6 +104,7 @@ public class LevelTests : GameTest
         Press(1.3f);
         Assert.Equal("1 / 3", defib.ecgCountText.text);
         After(1, () => button.interactable);
+        Assert.True(defib.wavesMaterial.mainTextureOffset.x > 0);
         Press(1);
         Assert.True(button.interactable && defib.ecgCountText.text == "1 / 3");
         Press(1.3f);
@@ -223,6 +226,9 @@ public class LevelTests : GameTest
         level.HeightCalculationSuccessful();
         After(4, () => Swapped(level, "heightObjectsToEnableAfterCalculation"));
         After(4, () => On(Modules.WEIGHT));
+        level.bloodpressureDialogue.SetActive(true);
+        level.EnableWeightCalculationDialogue();
+        Assert.True(!level.bloodpressureDialogue.activeSelf && level.weightCalculationDialogueManager.activeSelf);
 
         var click = SoundManager.instance.efxLoopingSource;
         click.clip = new AudioClip();

@@ -136,7 +136,12 @@ public class ModuleTests : GameTest
             ecg.ecgPoints = Enumerable.Range(0, 3).Select(i => Scenes.Make<MoveWithMouse>("Electrode" + i, ecg).gameObject).ToArray();
         });
         ecg.ecgRecordButton.gameObject.SetActive(true);
+        ecg.waveImage.gameObject.AddComponent<Animator>().enabled = false;
         Host.Frame();
+        ecg.EnableNextInstructions();
+        ecg.UpdateWaves();
+        Host.Frame();
+        Assert.True(Message == "Apply the electrodes" && ecg.waveImage.GetComponent<Animator>().enabled && ecg.wavesMaterial.mainTextureOffset.x > 0);
         void Shows(Sprite sprite, int index)
         {
             ecg.SwitchSprites(index);
@@ -231,15 +236,21 @@ public class ModuleTests : GameTest
         Play(level);
         var mriBase = Build<MoveMRIBase>(mriBase => mriBase.maxX = 2);
         var collider = mriBase.gameObject.AddComponent<BoxCollider>();
-        var trigger = Build<MRIBaseTrigger>(trigger => trigger.objectToTrigger = "MoveMRIBase");
-        var scanner = Build<CityScane>(scanner => scanner.gameObject.AddComponent<Animator>());
+        var trigger = Build<MRIBaseTrigger>(trigger => (trigger.objectToTrigger, trigger.triggerEnterColor, trigger.triggerExitColor) = ("MoveMRIBase", Color.red, Color.white));
+        var screen = Scenes.Make("MRIScreen");
+        var scanner = Build<CityScane>(scanner =>
+        {
+            scanner.gameObject.AddComponent<Animator>();
+            scanner.transform.SetParent(Scenes.Make("Panel", screen.transform).transform);
+        });
         scanner.Bar.fillAmount = 0;
 
         trigger.SendMessage("OnTriggerEnter", collider);
+        Assert.Equal(Color.red, trigger.meshRenderer.material.color);
         Host.Run(2);
         trigger.SendMessage("OnTriggerExit", collider);
         Host.Run(3);
-        Assert.False(On(Modules.MRI));
+        Assert.False(On(Modules.MRI) || trigger.meshRenderer.material.color != Color.white);
         trigger.SendMessage("OnTriggerEnter", collider);
         Host.Run(4);
         Assert.True(On(Modules.MRI));
@@ -256,6 +267,9 @@ public class ModuleTests : GameTest
         scanner.CityScanner_Up();
         Assert.True(scanner.Notification_txt.text == "Complete" && !ReportManager.instance.inputFields[0].interactable);
         Host.Run(3);
-        Assert.True(((dynamic)ActiveSceneManager.instance.currentScene).objectsToEnableAfterMRI[0].activeSelf);
+        Assert.True(((dynamic)ActiveSceneManager.instance.currentScene).objectsToEnableAfterMRI[0].activeSelf && screen.activeSelf);
+        SchoolDoctorGameManager.instance.ObjectiveOK();
+        Host.Run(1.5f);
+        Assert.False(screen.activeSelf);
     }
 }
