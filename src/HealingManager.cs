@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class HealingManager : MonoBehaviour
 {
     /// <summary>
-    /// Set by the first instance to run Awake; later instances leave it unchanged.
+    /// Each wound module holds its own manager; the one whose module was switched on last.
     /// </summary>
     public static HealingManager instance;
 
@@ -43,13 +43,14 @@ public class HealingManager : MonoBehaviour
     Vector3 cottonPosition, injectionPosition, staplerPosition;
     Quaternion cottonRotation, injectionRotation, staplerRotation;
 
+    void OnEnable()
+    {
+        // Runs when its module is switched on, before that module's WoundedLeg.Start reads the tools.
+        instance = this;
+    }
+
     void Awake()
     {
-        if (instance == null)
-        {
-            instance = this;
-        }
-
         // Captured before any tool is dragged, so the Reset methods return them to the scene layout.
         cottonPosition = Cotton.transform.position;
         cottonRotation = Cotton.transform.rotation;

@@ -59,70 +59,97 @@ public class ModuleTests : GameTest
         Assert.Equal(1, calls);
     }
 
+    // Each wound module root holds its own HealingManager and tools; a level's second wound module
+    // must be played with its own.
     [Theory]
-    [InlineData(WOUNDTYPE.LEGWOUND, 1, "Now Stitch the wound using stapler")]
-    [InlineData(WOUNDTYPE.ARMWOUND, 1, "Now Stitch the wound using stapler")]
-    [InlineData(WOUNDTYPE.LEGBANDAGE, 0, "Now Apply Bandage On Leg")]
-    [InlineData(WOUNDTYPE.LEGBANDAGE, 3, "Now Apply Bandage On Leg")]
-    [InlineData(WOUNDTYPE.HEADBANDAGE, 3, "Now Apply Bandage On Head")]
-    public void D2_WoundHealedStepByStepThenItsLevelTold(WOUNDTYPE type, int level, string message)
+    [InlineData(WOUNDTYPE.LEGWOUND, 1, WOUNDTYPE.ARMWOUND)]
+    [InlineData(WOUNDTYPE.LEGBANDAGE, 0, null)]
+    [InlineData(WOUNDTYPE.LEGBANDAGE, 3, WOUNDTYPE.HEADBANDAGE)]
+    public void D2_WoundHealedStepByStepThenItsLevelTold(WOUNDTYPE type, int level, WOUNDTYPE? next)
     {
         Play(level);
-        var healing = Scenes.Make<HealingManager>("HealingManager", null, false);
-        var tools = new[] { "cotton", "Injection", "Stapler", "bandage" }.Select((name, i) =>
-        {
-            var tool = Scenes.Make<Image>(name, healing, i < 3);
-            tool.gameObject.AddComponent<BoxCollider2D>().enabled = i % 3 == 0;
-            tool.gameObject.AddComponent<Animator>();
-            tool.transform.position = new Vector3(i, 1, 0);
-            return tool.gameObject.AddComponent<MoveWithMouse>().gameObject;
-        }).ToArray();
-        (healing.Cotton, healing.Injection, healing.Stapler, healing.Bandage) = (tools[0], tools[1], tools[2], tools[3]);
-        (healing.cottonImage, healing.stapleImages) = (tools[0].GetComponent<Image>(), Sprites());
-        healing.staplerTransforms = new[] { healing.transform, healing.transform, healing.transform };
-        Scenes.Wire(healing);
-        healing.gameObject.SetActive(true);
-        var wound = Build<WoundedLeg>(wound => wound.woundType = type);
         var slider = SliderAndMessageManager.instance;
-        slider.fillSlider.value = 50;
-        var cotton = tools[0].GetComponent<BoxCollider2D>();
-        void Rub(float delta)
+        System.Action Kit(WOUNDTYPE type, Modules module)
         {
-            for (int i = 0; i < 400 && cotton.enabled; i++, Host.Frame())
+            var root = ModulesManager.instance.moduleType[(int)module - 1].GetComponent<ModuleParent>();
+            var healing = Scenes.Make<HealingManager>("HealingManager", root);
+            var tools = new[] { "cotton", "Injection", "Stapler", "bandage" }.Select((name, i) =>
             {
-                Host.Pointer(tools[0], EventTriggerType.Drag, new PointerEventData { delta = new Vector2(delta, 0) });
-                Touch(wound, cotton, "OnTriggerStay2D");
-            }
-        }
-        Rub(0);
-        Assert.True(slider.message.activeSelf && slider.fillSlider.value == 0 && cotton.enabled);
-        Rub(0.1f);
-        Assert.True(Message == "Now Give injection" && cotton.transform.position == Vector3.up && !healing.cottonImage.raycastTarget);
+                var tool = Scenes.Make<Image>(name, healing, i < 3);
+                tool.gameObject.AddComponent<BoxCollider2D>().enabled = i % 3 == 0;
+                tool.gameObject.AddComponent<Animator>();
+                tool.transform.position = new Vector3(i, 1, 0);
+                return tool.gameObject.AddComponent<MoveWithMouse>().gameObject;
+            }).ToArray();
+            (healing.Cotton, healing.Injection, healing.Stapler, healing.Bandage) = (tools[0], tools[1], tools[2], tools[3]);
+            (healing.cottonImage, healing.stapleImages) = (tools[0].GetComponent<Image>(), Sprites());
+            healing.staplerTransforms = new[] { healing.transform, healing.transform, healing.transform };
+            Scenes.Wire(healing);
+            var wound = Scenes.Make<WoundedLeg>("WoundedLeg", root);
+            wound.woundType = type;
+            Scenes.Wire(wound);
+            return () =>
+            {
+                var cotton = tools[0].GetComponent<BoxCollider2D>();
+                void Rub(float delta)
+                {
+                    for (int i = 0; i < 400 && cotton.enabled; i++, Host.Frame())
+                    {
+                        Host.Pointer(tools[0], EventTriggerType.Drag, new PointerEventData { delta = new Vector2(delta, 0) });
+                        Touch(wound, cotton, "OnTriggerStay2D");
+                    }
+                }
+                Rub(0);
+                Assert.True(slider.message.activeSelf && slider.fillSlider.value == 0 && cotton.enabled);
+                Assert.True(slider.message.activeSelf && slider.fillSlider.value == 0 && cotton.enabled);
+                Rub(0.1f);
+                Assert.Equal(("Now Give injection", Vector3.up, false), (Message, cotton.transform.position, healing.cottonImage.raycastTarget));
 
-        Touch(wound, tools[1].transform);
-        Host.Run(7);
-        Assert.Equal(message, Message);
-        if (type > WOUNDTYPE.HEADBANDAGE)
-        {
-            Touch(wound, tools[2].transform);
-            for (int press = 0; press < 3; press++)
-            {
-                wound.Staple();
-                Host.Run(2);
-            }
-            Assert.True(Message == "Now Cover the wound with bandage" && tools[3].activeSelf);
+                Touch(wound, tools[1].transform);
+                Host.Run(7);
+                Assert.Equal(type > WOUNDTYPE.HEADBANDAGE ? "Now Stitch the wound using stapler" : "Now Apply Bandage On " + (type == WOUNDTYPE.LEGBANDAGE ? "Leg" : "Head"), Message);
+                if (type > WOUNDTYPE.HEADBANDAGE)
+                {
+                    Touch(wound, tools[2].transform);
+                    for (int press = 0; press < 3; press++)
+                    {
+                        wound.Staple();
+                        Host.Run(2);
+                    }
+                    Assert.True(Message == "Now Cover the wound with bandage" && tools[3].activeSelf);
+                }
+                Touch(wound, tools[3].transform);
+                Host.Run(10.5f);
+                Assert.True(wound.legBandageImage.gameObject.activeSelf && !healing.healingComplete);
+                Host.Run(1);
+                Assert.True(healing.healingComplete && !ReportManager.instance.inputFields[0].interactable);
+                Host.Run(5);
+            };
         }
-        Touch(wound, tools[3].transform);
-        Host.Run(10.5f);
-        Assert.True(wound.legBandageImage.gameObject.activeSelf && !healing.healingComplete);
-        Host.Run(1);
-        Assert.True(healing.healingComplete && !ReportManager.instance.inputFields[0].interactable);
-        Host.Run(5);
+        var treat = Kit(type, type == WOUNDTYPE.LEGWOUND ? Modules.WOUNDHEALINGLEG : Modules.WOUNDHEALINGBANDAGE);
+        var treatNext = next == null ? null : Kit(next.Value, next == WOUNDTYPE.ARMWOUND ? Modules.WOUNDHEALINGARM : Modules.HEADBANDAGE);
+        ModulesManager.instance.EnableModule(type == WOUNDTYPE.LEGWOUND ? Modules.WOUNDHEALINGLEG : Modules.WOUNDHEALINGBANDAGE);
+        slider.fillSlider.value = 50;
+        Host.Frame();
+        treat();
         Assert.True(level switch
         {
             0 => ReportManager.instance.report.activeSelf,
-            1 => type == WOUNDTYPE.LEGWOUND ? On(Modules.WOUNDHEALINGARM) : CPRScene.instance.conversationAfterFirstAid.activeSelf,
-            _ => type == WOUNDTYPE.LEGBANDAGE ? Objective.Contains("go to school") : Host.Logged("head bandage updated") == 1,
+            1 => On(Modules.WOUNDHEALINGARM),
+            _ => Objective.Contains("go to school"),
+        });
+        if (level == 3)
+        {
+            SchoolDoctorGameManager.instance.ObjectiveOK();
+            GymnasiumScene.instance.EnableHeadBandageModule();
+        }
+        Host.Frame();
+        treatNext?.Invoke();
+        Assert.True(level switch
+        {
+            1 => CPRScene.instance.conversationAfterFirstAid.activeSelf,
+            3 => Host.Logged("head bandage updated") == 1,
+            _ => true,
         });
     }
 
