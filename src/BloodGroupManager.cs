@@ -240,17 +240,19 @@ public class BloodGroupManager : ModuleParent
 
     /// <summary>
     /// value is the index of the toggle the player chose; a match shows the group name with a space
-    /// after the first letter, e.g. "APositive" becomes "A Positive".
+    /// before Positive or Negative, e.g. "ABPositive" becomes "AB Positive".
     /// </summary>
     public void UpdateBloodType(int value)
     {
         if (value == currentBloodIndex)
         {
             char[] array = bloodType.ToString().ToCharArray();
-            bloodTypeText.text = array[0].ToString() + " ";
+            bloodTypeText.text = array[0].ToString();
 
             for (int i = 1; i < array.Length; i++)
             {
+                // The space goes before Positive or Negative: "AB Positive".
+                if (array[i] == 'P' || array[i] == 'N') bloodTypeText.text += " ";
                 bloodTypeText.text += array[i].ToString();
             }
 

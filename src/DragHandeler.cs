@@ -39,11 +39,10 @@ public class DragHandeler :  MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     public void OnEndDrag(PointerEventData eventData)
     {
         ItemBeingDragged = null;
-        // Raycast blocking stays off after the drag ends.
-        GetComponent<CanvasGroup>().blocksRaycasts = false;
+        GetComponent<CanvasGroup>().blocksRaycasts = true;
 
-        // Snaps back only when the parent has changed.
-        if (transform.parent != startParent)
+        // Snaps back when no slot took the item, so its parent is unchanged.
+        if (transform.parent == startParent)
         {
             transform.position = startPos;
         }

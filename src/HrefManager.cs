@@ -8,11 +8,7 @@ public class HrefManager : MonoBehaviour
     ////This list holds the hyperlink details like hyperlink name, string URL etc.
     public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();
 
-    /// <summary>
-    /// Listener is added in Start but removed in OnDisable, so disabling and re-enabling the object
-    /// leaves it unbound.
-    /// </summary>
-    void Start()
+    void OnEnable()
     {
         //Get the reference of TextPic component and Bind the OnHrefClick method
         gameObject.GetComponent<TextPic>().onHrefClick.AddListener(OnHrefClick);

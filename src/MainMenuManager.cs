@@ -20,6 +20,7 @@ public class MainMenuManager : MonoBehaviour
 		if (clearPreferences) PlayerPrefs.DeleteAll ();
 
 		SoundManager.instance.musicSource.clip = mainMenuMusicClip;
+		SoundManager.instance.musicSource.Play ();
 	}
 	void LoadScene()
 	{

@@ -20,11 +20,10 @@ public class MoveMRIBase : MonoBehaviour
 	void Update ()
 	{
 		if (movingLeft) {
-			// Translate takes the world forward as a local direction; the result is clamped on
-			// local z.
-			transform.Translate(transform.forward * moveSpeed * Time.deltaTime);
+			// Along the base's own z, which is then clamped.
+			transform.Translate(Vector3.forward * moveSpeed * Time.deltaTime);
 		} else if (movingRight) {
-			transform.Translate (transform.forward * -moveSpeed * Time.deltaTime);
+			transform.Translate (Vector3.forward * -moveSpeed * Time.deltaTime);
 		}
 		Vector3 temp = transform.localPosition;
 		// minX and maxX limit local z, not x.

@@ -293,7 +293,7 @@ public class SchoolDoctorGameManager : MonoBehaviour
 
     public void ResumeGame()
     {
-     
+        SoundHandlerGameplay.instance.PlayAllEnvironmentSounds(true);
         Time.timeScale = 1f;
         EnableAutoCamScripts(true);
         pausePanel.SetActive(false);

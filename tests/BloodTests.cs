@@ -95,6 +95,10 @@ public class BloodTests : GameTest
         Assert.Equal(("Select Again", Color.red), (text.text, text.color));
         blood.UpdateBloodType(5);
         Assert.Equal(("O Negative", Color.white), (text.text, text.color));
+        BloodGroupManager.currentBloodIndex = 7;
+        blood.UpdateBloodTypeEnum();
+        blood.UpdateBloodType(7);
+        Assert.Equal("AB Negative", text.text);
     }
 
     [Fact]

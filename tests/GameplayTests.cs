@@ -64,7 +64,7 @@ public class GameplayTests : GameTest
         game.PauseGame();
         Assert.Equal((0f, false, true, false, 1), (Time.timeScale, game.autoCam.enabled, game.pausePanel.activeSelf, EnvironmentPlaying(), Host.Logged("ShowGameplayAd")));
         game.ResumeGame();
-        Assert.Equal((1f, true, false), (Time.timeScale, game.autoCam.enabled, game.pausePanel.activeSelf));
+        Assert.Equal((1f, true, false, true), (Time.timeScale, game.autoCam.enabled, game.pausePanel.activeSelf, EnvironmentPlaying()));
     }
 
     [Fact]

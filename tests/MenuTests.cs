@@ -50,7 +50,7 @@ public class MenuTests : GameTest
         var menu = Scenes.Menu;
         Assert.Equal(1, Host.Logged("ConsoliAds: ShowBannerAd True"));
         Assert.Equal(1, Host.Logged("ConsoliAds: ShowScreenSelectionAd"));
-        Assert.Same(menu.mainMenuMusicClip, SoundManager.instance.musicSource.clip);
+        Assert.True(SoundManager.instance.musicSource.clip == menu.mainMenuMusicClip && SoundManager.instance.musicSource.isPlaying);
 
         menu.Play();
         Assert.Equal(1, Host.Logged("ConsoliAds: ShowMidAd1"));

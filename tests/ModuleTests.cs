@@ -262,6 +262,8 @@ public class ModuleTests : GameTest
     {
         Play(level);
         var mriBase = Build<MoveMRIBase>(mriBase => mriBase.maxX = 2);
+        mriBase.transform.SetParent(Scenes.Make("MRIRoom").transform);
+        mriBase.transform.parent.rotation = Quaternion.Euler(0, 90, 0);
         var collider = mriBase.gameObject.AddComponent<BoxCollider>();
         var trigger = Build<MRIBaseTrigger>(trigger => (trigger.objectToTrigger, trigger.triggerEnterColor, trigger.triggerExitColor) = ("MoveMRIBase", Color.red, Color.white));
         var screen = Scenes.Make("MRIScreen");
@@ -282,7 +284,9 @@ public class ModuleTests : GameTest
         Host.Run(4);
         Assert.True(On(Modules.MRI));
         Hold(mriBase.MoveLeft, 1);
-        Assert.Equal(2, mriBase.transform.localPosition.z);
+        Assert.Equal(new Vector3(0, 0, 2), mriBase.transform.localPosition);
+        Hold(mriBase.MoveRight, 1);
+        Assert.Equal(Vector3.zero, mriBase.transform.localPosition);
 
         scanner.CityScnner_Down();
         Host.Run(3);

@@ -105,9 +105,9 @@ public class ObjectEventTests : GameTest
             Host.Pointer(item, EventTriggerType.EndDrag, data);
         }
         DragTo(full, 7, 3);
-        Assert.Equal((null, home.transform, new Vector3(7, 3)), (DragHandeler.ItemBeingDragged, item.transform.parent, item.transform.position));
+        Assert.Equal((null, home.transform, Vector3.zero, true), (DragHandeler.ItemBeingDragged, item.transform.parent, item.transform.position, group.blocksRaycasts));
         DragTo(empty, 2, 8);
-        Assert.Equal((item, new Vector3(7, 3)), (empty.item, item.transform.position));
+        Assert.Equal((item, new Vector3(2, 8), true), (empty.item, item.transform.position, group.blocksRaycasts));
 
         var rect = Make("Draging").AddComponent<RectTransform>();
         rect.position = new Vector3(5, 5);
@@ -132,7 +132,7 @@ public class ObjectEventTests : GameTest
         text.gameObject.SetActive(false);
         text.gameObject.SetActive(true);
         Click(6);
-        Assert.Equal(new[] { "Application.OpenURL: https://help" }, Host.Log.Where(line => line.Contains("OpenURL")));
+        Assert.Equal(new[] { "Application.OpenURL: https://help", "Application.OpenURL: https://help" }, Host.Log.Where(line => line.Contains("OpenURL")));
     }
 
     public class Npc : MonoBehaviour
