@@ -5,7 +5,7 @@ public class TrayTrigger : MonoBehaviour {
     public GameObject Next;
     void Awake()
     {
-        startpos = gameObject.transform.localPosition;
+        startpos = gameObject.transform.position;
     }
 	// Update is called once per frame
 	void Update () {

@@ -54,6 +54,7 @@ public class DentistToolTests : GameTest
         (tool.OtherTag, tool.Pointer, tool.Particl, tool.YellowTeeth) = ("Tooth", Make("Pointer"), SparkPrefab, true);
         var tooth = Item(4, -2);
         var stain = Make<yelloTeethCheck>("Stain", tooth).gameObject.AddComponent<Image>();
+        stain.GetComponent<yelloTeethCheck>().ischeck = true;
         var swipe = Make<InjectionSwipe>("Injection", null, false);
         (swipe.Tube, swipe.nextTool, swipe.ischeck) = (Make("Tube"), Hidden("Pliers"), true);
         var step = Make<nextTool>("NextTool");
@@ -71,6 +72,8 @@ public class DentistToolTests : GameTest
         Assert.Equal(0.5f, stain.color.a, 2);
         Assert.True(Spark.Made == 25 && sound.isPlaying);
         while (stain) Host.Frame();
+        Host.Frame();
+        Assert.False(tooth.enabled);
 
         tool.transform.rotation = Quaternion.Euler(0, 0, 30);
         tool.OnUIEndDrag(Delta(0, 0));
@@ -147,7 +150,9 @@ public class DentistToolTests : GameTest
     public void X2_NewToothInPlaceThenBracesAndRubbers()
     {
         var pliers = Item(0);
-        var tray = Item(0).gameObject.AddComponent<TrayTrigger>();
+        var canvas = Make<RectTransform>("Canvas");
+        canvas.position = new Vector3(5, 5, 0);
+        var tray = Item(0, 0, canvas).gameObject.AddComponent<TrayTrigger>();
         var animator = tray.gameObject.AddComponent<Animator>();
         var tooth = Item(0).gameObject.AddComponent<NewTeethColider>();
         var spot = Item(3);

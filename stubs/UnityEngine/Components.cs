@@ -113,14 +113,15 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public Bounds bounds => enabled && gameObject.activeInHierarchy ? box : new Bounds { empty = true };
+        internal virtual Bounds box => new Bounds(transform.position, Vector3.zero);
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(size, transform.lossyScale)));
+        internal override Bounds box => new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(size, transform.lossyScale)));
         internal static Vector3 Abs(Vector3 v) => new Vector3(System.Math.Abs(v.x), System.Math.Abs(v.y), System.Math.Abs(v.z));
     }
 
@@ -128,14 +129,15 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public virtual Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.zero);
+        public Bounds bounds => enabled && gameObject.activeInHierarchy ? box : new Bounds { empty = true };
+        internal virtual Bounds box => new Bounds(transform.TransformPoint(offset), Vector3.zero);
     }
 
     /// <summary>Its bounds are flat: z extent 0 at the object's z.</summary>
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
-        public override Bounds bounds
+        internal override Bounds box
         {
             get
             {

@@ -211,11 +211,12 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 center, extents;
+        internal bool empty;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
         public Vector3 size => extents * 2;
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Intersects(Bounds o) =>
+        public bool Intersects(Bounds o) => !empty && !o.empty &&
             min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
     }
 
