@@ -12,9 +12,9 @@ public class Droper2 : MonoBehaviour
     /// <summary>
     /// Static so the drop routine and Droper2Shadow can share them across instances.
     /// </summary>
-    public static Vector3 firstPos;
     public static Vector3 ScndPos;
     public static bool isPoint;
+    public Vector3 firstPos;
     public GameObject Shadow;
     public GameObject hand;
     public GameObject nabrDroper;

@@ -24,9 +24,9 @@ public class emergency : MonoBehaviour {
         {
             heart.GetComponent < Image >().fillAmount -= Time.deltaTime * decelrationRate;
         }
-        // This check runs even when draining is stopped, so a fill below 0.1 fails the level and
-        // starts Fail again on every frame.
-        if (heart.GetComponent<Image>().fillAmount < 0.1f)
+        // This check runs only while draining, so a fill below 0.1 fails the level and starts Fail
+        // once.
+        if (startDeceleration && heart.GetComponent<Image>().fillAmount < 0.1f)
         {
             startDeceleration = false;
             SchoolDoctorGameManager.instance.LevelFailed();
@@ -43,7 +43,7 @@ public class emergency : MonoBehaviour {
     IEnumerator Fail()
     {
 
-        yield return new WaitForSeconds(3);
+        yield return new WaitForSecondsRealtime(3);
         this.gameObject.transform.parent.transform.gameObject.SetActive(false);
         car.SetActive(false);
         Esound.GetComponent<AudioSource>().Stop();

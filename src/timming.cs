@@ -39,9 +39,10 @@ public class timming : MonoBehaviour
         TimeSlider.value = count;
 
         // The cast truncates toward zero, so a is 0 for any count between -1 and 1. LevelFailed is
-        // called on every frame in that window.
-        if (a == 0)
+        // called once in that window, as fail is then set.
+        if (a == 0 && !fail)
         {
+            fail = true;
             Debug.Log("Level Failed For Time Over");
             SchoolDoctorGameManager.instance.LevelFailed();
         }

@@ -62,6 +62,7 @@ public class DropperTimerTests : GameTest
         Assert.True(drop.fillAmount == 0 && dropper.DroperSpark.activeSelf && sound.isPlaying && Droper2Shadow.dropCount == 0);
         Host.Run(0.9f);
         Assert.Equal(1, Droper2Shadow.dropCount);
+        Object.Instantiate(dropper, Vector3.right, Quaternion.identity); // a second dropper starts later
         for (int i = 0; i < 4; i++, Host.Run(2.6f)) dropper.WaterDrop();
         Assert.True(dropper.rotateButton.activeSelf && dropper.transform.position == Vector3.zero);
     }
@@ -200,12 +201,12 @@ public class DropperTimerTests : GameTest
         Assert.False(game.levelFailedPanel.activeSelf);
         Host.Run(0.04f);
         Assert.True(game.levelFailedPanel.activeSelf && !pulse.enabled);
-        heart.ButtonPress();
-        Time.timeScale = 1; // LevelFailed froze time
         Host.Run(3);
         Assert.False(heart.transform.parent.gameObject.activeSelf || heart.car.activeSelf || siren.isPlaying);
+        Assert.Equal(1, Host.Logged("LevelFailed"));
+        Time.timeScale = 1; // LevelFailed froze time
         timer.TimeToAssign(1.05f);
-        Host.Run(0.06f);
+        Host.Run(0.1f);
         Assert.Equal(1, Host.Logged("Time Over"));
     }
 }

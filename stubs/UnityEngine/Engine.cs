@@ -295,12 +295,13 @@ namespace UnityEngine
             object current = routine.body.Current;
             routine.readyFrame = frame + 1;
             routine.readyTime = current is WaitForSeconds wait ? time + wait.seconds : 0;
+            routine.readyRealtime = current is WaitForSecondsRealtime real ? realtime + real.seconds : 0;
             routine.waitingFor = current is IEnumerator nested ? StartRoutine(routine.owner, nested, null)
                                : current is AsyncOperation || current is Coroutine ? current : null;
         }
 
         static bool Ready(Coroutine r) =>
-            !r.done && frame >= r.readyFrame && time + Epsilon >= r.readyTime && r.owner.go.activeInHierarchy &&
+            !r.done && frame >= r.readyFrame && time + Epsilon >= r.readyTime && realtime + Epsilon >= r.readyRealtime && r.owner.go.activeInHierarchy &&
             (r.waitingFor == null || (r.waitingFor as AsyncOperation)?.isDone == true || (r.waitingFor as Coroutine)?.done == true);
 
         internal static void StopRoutines(Predicate<Coroutine> match)

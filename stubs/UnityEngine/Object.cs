@@ -142,7 +142,7 @@ namespace UnityEngine
         internal bool done;
         internal object waitingFor;
         internal long readyFrame;
-        internal double readyTime;
+        internal double readyTime, readyRealtime;
     }
 
     public class YieldInstruction { }
@@ -151,6 +151,12 @@ namespace UnityEngine
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float time) { seconds = time; }
     }
 
     public class AsyncOperation : YieldInstruction
