@@ -227,15 +227,14 @@ public class BloodGroupManager : ModuleParent
     {
         flaskImage.color = Color.Lerp(flaskImage.color, bloodColors[currentBloodIndex], colorLerpSpeed * Time.deltaTime);
 
+        // The toggle, the saved group and the scene callback are applied once, on the frame the
+        // colours match.
         if(flaskImage.color == bloodColors[currentBloodIndex])
         {
             isBloodGroupMeasured = true;
+            EnableColorToggle();
+            RecordingComplete();
         }
-
-        // These run on every fade frame, not just the last one, so the toggle, the saved group and
-        // the scene callback are all applied repeatedly.
-        EnableColorToggle();
-        RecordingComplete();
     }
 
     /// <summary>

@@ -29,8 +29,7 @@ public class BracesRuberDrage : MonoBehaviour {
 			return;	
 		}
 
-		// This script stays enabled, so the snap runs again on every frame while the bounds
-		// overlap.
+		// The snap runs once: the script then disables itself, as both colliders are off.
 		if(gameObject.GetComponent<Collider2D>().bounds.Intersects(ColliderOBj.GetComponent<Collider2D>().bounds))
 		{
 			gameObject.transform.position = ColliderOBj.GetComponent<Collider2D>().bounds.center;
@@ -42,7 +41,8 @@ public class BracesRuberDrage : MonoBehaviour {
 		    ColliderOBj.GetComponent<Collider2D>().enabled = false;	
 		    // Sets the Z rotation to zero after parenting so the rubber keeps no tilt from
 		    // dragging.
-		    gameObject.transform.eulerAngles = new Vector3(gameObject.transform.rotation.x,gameObject.transform.rotation.y,0);
+		    gameObject.transform.eulerAngles = new Vector3(gameObject.transform.eulerAngles.x,gameObject.transform.eulerAngles.y,0);
+		    enabled = false;
 		}
 	}
 

@@ -90,6 +90,11 @@ public class DefibManager : MonoBehaviour {
         {
             GymnasiumScene.instance.CPRComplete();
         }
+
+        else if (ActiveSceneManager.instance.currentScene == DefibScene.instance)
+        {
+            DefibScene.instance.DefibCalculationSuccessful();
+        }
     }
 
     public void UpdateWaves()

@@ -54,6 +54,8 @@ public class Droper2Shadow : MonoBehaviour
 
     public void WaterDrop()
     {
+        // Child 0's start position, where the drop is put back afterwards.
+        DropPos = gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().position;
         StartCoroutine(drop());
     }
 
@@ -71,7 +73,6 @@ public class Droper2Shadow : MonoBehaviour
         gameObject.transform.GetChild(0).gameObject.GetComponent<Rigidbody2D>().gravityScale = 0;
         gameObject.transform.GetChild(0).gameObject.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
         DroperSpark.SetActive(true);
-        // DropPos is never set in this class, so it keeps its default of zero.
         gameObject.transform.GetChild(0).gameObject.GetComponent<RectTransform>().position = DropPos;
         isCheck = false;
        

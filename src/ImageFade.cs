@@ -10,10 +10,11 @@ public class ImageFade : MonoBehaviour {
     public float waitBeforeFade = 1.5f;
 
     /// <summary>
-    /// The fade restarts each time the object is enabled.
+    /// The image shows fully again and the fade restarts each time the object is enabled.
     /// </summary>
     private void OnEnable()
     {
+        image.canvasRenderer.SetAlpha(1);
         StartCoroutine("FadeInOutRoutine");
     }
 

@@ -79,8 +79,8 @@ public class MoveSlider : MonoBehaviour {
 	void CheckTriggerThroughRayCast ()
 	{
 		if (canCastRay) {
-			// A ray that hits nothing keeps the previous corner state.
-			if (Physics.Raycast (rayCastPoint1.position, rayCastPoint1.forward * rayCastDistance, out hit)) {
+			// A ray that hits nothing within rayCastDistance keeps the previous corner state.
+			if (Physics.Raycast (rayCastPoint1.position, rayCastPoint1.forward, out hit, rayCastDistance)) {
 				print (hit.collider.gameObject.name);
 				if (hit.collider.gameObject.name.Contains (rayCastObjectName)) {
 					corner1hitted = true;
@@ -88,7 +88,7 @@ public class MoveSlider : MonoBehaviour {
 					corner1hitted = false;
 				}
 			}
-			if (Physics.Raycast (rayCastPoint2.position, rayCastPoint2.forward * rayCastDistance, out hit)) {
+			if (Physics.Raycast (rayCastPoint2.position, rayCastPoint2.forward, out hit, rayCastDistance)) {
 				print (hit.collider.gameObject.name);
 				if (hit.collider.gameObject.name.Contains (rayCastObjectName)) {
 					// The sound plays once per entry of corner 2 and rearms only when corner 2
@@ -108,7 +108,8 @@ public class MoveSlider : MonoBehaviour {
 			if (corner1hitted && corner2hitted) {
 				bothCornerHit = true;
 				// Invoke is queued again every physics step while both corners hit;
-				// EnableXRayModule runs 3 seconds after the first while alignment holds.
+				// EnableXRayModule runs 3 seconds after the first while alignment holds, and
+				// cancels the rest.
 				Invoke ("EnableXRayModule", 3f);
 			} else {
 				// Any loss of alignment cancels every pending Invoke on this component.
@@ -144,7 +145,9 @@ public class MoveSlider : MonoBehaviour {
 		ObjectManager.EnableObjects (objectsToDisable, false);
 		ModulesManager.instance.EnableModule (Modules.FULLBODYXRAY);
 		canCastRay = false;
-		// Disabling the component stops Update and FixedUpdate, so the module starts only once.
+		// The invokes queued after the first are cancelled, and disabling the component stops
+		// Update and FixedUpdate, so the module starts only once.
+		CancelInvoke ();
 		enabled = false;
 	}
 }

@@ -29,8 +29,8 @@ public class SDroper : MonoBehaviour {
 		DroperSound.GetComponent<AudioSource> ().Play ();
 	}
 	/// <summary>
-	/// Waits 0.5 s, fills child 0 with gravity scale 5, waits 1.8 s, then hides it, counts the drop
-	/// and resets child 0's fill and position.
+	/// Waits 0.5 s, fills child 0 a tenth per second with gravity scale 5, waits 1.8 s, then hides
+	/// it, counts the drop and resets child 0's fill and position.
 	/// </summary>
 	IEnumerator drop()
 	{
@@ -43,6 +43,7 @@ public class SDroper : MonoBehaviour {
 			} else {
 				isCheck = true;
 			}
+			yield return null;
 		}
 
 		yield return new WaitForSeconds(1.8f);

@@ -229,7 +229,7 @@ public class SchoolDoctorGameManager : MonoBehaviour
     {
         LanletraAnalyticsManager.reportGeneralEvent("LevelSuccess: " +LevelSelectionManager.selectedLevelNumber);
         // Advances the selection before the panel shows, so Nextlevel reloading this scene starts
-        // the next level.
+        // the next level; Restart steps it back.
         if(LevelSelectionManager.selectedLevelNumber < 5)
         {
             LevelSelectionManager.selectedLevelNumber++;
@@ -301,6 +301,12 @@ public class SchoolDoctorGameManager : MonoBehaviour
 
     public void Restart()
     {
+        // From the complete panel the selection was already advanced, so it steps back to replay
+        // the finished level.
+        if (levelCompletePanel.activeSelf)
+        {
+            LevelSelectionManager.selectedLevelNumber--;
+        }
         Time.timeScale = 1f;
         loadingImage.SetActive(true);
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);

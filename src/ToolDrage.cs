@@ -26,6 +26,7 @@ public class ToolDrage : MonoBehaviour {
 	public GameObject newTeeth;
 	public GameObject Tray;
 	public GameObject[] TeethColiders;
+	bool teethColidersOff;
 
 	//! This Function Works on Awake
 	public void Awake()
@@ -52,8 +53,10 @@ public class ToolDrage : MonoBehaviour {
 		PointerEventData pointer = eventData as PointerEventData;
 		if (pointer == null)
 			return;
-		// Plass tools switch TeethColiders off for the drag and back on at release.
+		// Plass tools switch TeethColiders off for the drag and back on at release, even once a
+		// grab has cleared Plass.
 		if (Plass) {
+			teethColidersOff = true;
 			for (int i = 0; i < TeethColiders.Length; i++) {
 				TeethColiders [i].GetComponent<Collider2D> ().enabled = false;
 			}
@@ -88,7 +91,8 @@ public class ToolDrage : MonoBehaviour {
 		StartCoroutine (script.ReseRotation ());
 		GetComponent<Animator> ().enabled = false;
 		GetComponent<AudioSource> ().Stop ();
-		if (Plass) {
+		if (teethColidersOff) {
+			teethColidersOff = false;
 			for (int i = 0; i < TeethColiders.Length; i++) {
 				TeethColiders [i].GetComponent<Collider2D> ().enabled = true;
 			}

@@ -331,8 +331,7 @@ public class WoundedLeg : ModuleParent
                 canStitch = false;
                 stapleButton.interactable = true;
 
-                if (fillSlider.value > 95)
-                    break;
+                break;
             }
 
             if(fillSlider.value >= 95)

@@ -76,13 +76,13 @@ public class YellowToothCheck : MonoBehaviour
 
 
 
-                    // When every tooth is faded, the Next button is shown and the Previous button
-                    // is hidden.
+                    // When every tooth is faded, the Next button is shown, the Previous button is
+                    // hidden and the check ends.
                     if (DiableYellowTeethList.Count == YellowTeeth.Length)
                     {
                         Next.SetActive(true);
                         Previous.SetActive(false);
-                        StopCoroutine(checkTooth());
+                        yield break;
                     }
                 }
             }

@@ -17,7 +17,7 @@ public class nextTool : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Requires all 16 yellow teeth to be removed and the toothbrush flag to be set. Until test
-        // resets the counter, Invoke is queued again on every frame.
+        // resets the counter, Invoke is queued again on every frame; test cancels the rest.
         if (yelloTeethCheck.Counter == 16 && toothbrush==true)
         {
             Invoke("test", 0.5f);
@@ -29,6 +29,7 @@ public class nextTool : MonoBehaviour {
         this.Next.SetActive(true);
         this.Previous.SetActive(false);
         yelloTeethCheck.Counter = 0;
+        CancelInvoke();
         UIManager.Instant.ObjectivePanel.SetActive(true);
         UIManager.Instant.ObjText.text = "Thats done.\n We need to administer an anasthesia so we can progress with the tooth extraction.";
     }

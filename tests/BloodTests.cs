@@ -82,12 +82,14 @@ public class BloodTests : GameTest
         BloodGroupManager.currentBloodIndex = 5; // pin the random pick
         blood.UpdateBloodTypeEnum();
         Host.Run(2.1f);
-        Assert.True(blood.totalBloodTypes[5].isOn && !blood.recordButton.gameObject.activeSelf);
+        Assert.False(blood.totalBloodTypes[5].isOn || blood.recordButton.gameObject.activeSelf);
+        Host.Run(2); // the group is applied once, as the fade ends
+        Assert.True(blood.totalBloodTypes[5].isOn);
         Assert.DoesNotContain(blood.totalBloodTypes, toggle => toggle.interactable);
-        Assert.Equal(("ONegative", "Drop"), (PlayerPrefsManager.BloodGroup, Message()));
-        Host.Run(2);
-        Assert.Equal((Color.red, "Pick", false), (blood.flaskImage.color, Message(), slider.gameObject.activeSelf));
-        Host.Run(2);
+        Assert.Equal(("ONegative", Color.red, "Pick", false), (PlayerPrefsManager.BloodGroup, blood.flaskImage.color, Message(), slider.gameObject.activeSelf));
+        Host.Run(2.9f);
+        Assert.Equal("BLOODTEST", ModulesManager.instance.activeModule.name);
+        Host.Run(0.2f);
         Assert.Equal("BLOODPRESSURE", ModulesManager.instance.activeModule.name);
 
         var text = blood.bloodTypeText;

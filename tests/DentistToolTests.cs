@@ -104,13 +104,19 @@ public class DentistToolTests : GameTest
         }
         tools[0].PlaqueTool = tools[1].Filling = tools[2].DrillTool = tools[3].Plass = tools[4].WaterTool = tools[5].YellowTeeth = true;
         tools[3].Tray = Hidden("Tray");
+        var other = Item(100);
+        (tools[3].Pointer, tools[3].TeethColiders) = (Make("Pointer"), new[] { other.gameObject });
         var cavity = teeth[2].gameObject.AddComponent<DisablProperties>();
         (cavity.ischeck, cavity.Next) = (true, Hidden("Next"));
         Make<Image>("Stain", teeth[5].gameObject.AddComponent<ChangeTag>());
         (yellow.Next, yellow.Previous) = (Make("Next", yellow, false), Make("Previous", yellow));
         Host.Frame();
+        tools[3].OnUIDrag(Delta(0, 0));
         for (int i = 0; i < 6; i++) tools[i].SendMessage("OnTriggerStay2D", teeth[i]);
         Host.Run(0.2f);
+        Assert.False(other.enabled);
+        tools[3].OnUIEndDrag(Delta(0, 0)); // the pliers let go after their grab
+        Assert.True(other.enabled);
 
         Assert.False(teeth[0] || teeth[1] || teeth[3].enabled || tools[3].Plass);
         Assert.True(teeth[2] && teeth[3].transform.parent == tools[3].transform && tools[3].Tray.activeSelf && Spark.Made == 10);

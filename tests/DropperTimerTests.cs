@@ -65,6 +65,14 @@ public class DropperTimerTests : GameTest
         Object.Instantiate(dropper, Vector3.right, Quaternion.identity); // a second dropper starts later
         for (int i = 0; i < 4; i++, Host.Run(2.6f)) dropper.WaterDrop();
         Assert.True(dropper.rotateButton.activeSelf && dropper.transform.position == Vector3.zero);
+        var own = shadow.transform.GetChild(0).gameObject; // a shadow dropping from its own child
+        own.AddComponent<Rigidbody2D>();
+        own.AddComponent<Image>();
+        shadow.gameObject.SetActive(true);
+        own.transform.position = Vector3.up;
+        shadow.WaterDrop();
+        Host.Run(2);
+        Assert.Equal(Vector3.up, own.transform.position);
     }
 
     [Fact]
@@ -87,11 +95,12 @@ public class DropperTimerTests : GameTest
         Host.Frame();
         Assert.Equal(Vector3.zero, drop.transform.position);
         target.SendMessage("OnTriggerEnter2D", dropper.gameObject.AddComponent<BoxCollider2D>());
-        Host.Run(0.5f);
+        Host.Run(5.5f);
+        Assert.True(drop.fillAmount is > 0.45f and < 0.55f); // a tenth per second
         drop.transform.position = Vector3.one;
-        Host.Run(1.78f);
+        Host.Run(6.75f);
         Assert.True(dropper.enabled && drop.transform.position == Vector3.one && !test.button.activeSelf && !target.GetComponent<Image>().enabled && sound.isPlaying);
-        Host.Run(0.04f);
+        Host.Run(0.1f);
         Assert.False(target.gameObject.activeSelf || dropper.enabled || drop.transform.position != Vector3.zero);
         Assert.True(target.DroperSpark.activeSelf && Droper2Shadow.dropCount == 2 && test.button.activeSelf);
         test.button.SetActive(false);

@@ -92,6 +92,8 @@ public class GameplayTests : GameTest
         var game = StartGameplay(selected);
         game.LevelComplete();
         Assert.Equal((false, selected + 1, unlocked, next), (game.rateUsPanel.activeSelf, LevelSelectionManager.selectedLevelNumber, PlayerPrefsManager.UnlockedLevels, game.levelCompleteNextButton.activeSelf));
+        game.Restart();
+        Assert.Equal(selected, LevelSelectionManager.selectedLevelNumber); // the finished level again
     }
 
     [Fact]

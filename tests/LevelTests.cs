@@ -141,7 +141,12 @@ public class LevelTests : GameTest
         var kid = level.thirdPersonCharacter;
         level.EnableDefibModule();
         Assert.True(Swapped(level, "BeforeDefib") && On(Modules.ECG));
-        level.DefibCalculationSuccessful();
+        var defib = Scenes.Make<DefibManager>("DefibManager", level);
+        defib.maxCPRCount = 1;
+        Scenes.Wire(defib);
+        defib.wavesRectTransform.localScale = new Vector3(1, 1.3f, 1);
+        defib.CalculateDefib(); // the defib presses tell this level
+        Host.Run(4);
         After(2, () => Swapped(level, "AfterDefib") && level.wheelChair.activeSelf && level.wheelChairKid.activeSelf && kid.onChair);
         Objective("Follow the green arrows and take the boy to ambulance ");
 

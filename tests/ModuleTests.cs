@@ -222,6 +222,9 @@ public class ModuleTests : GameTest
         Hold(machine.MoveDown, 3.5f);
         Assert.False(machine.enabled || machine.objectsToDisable[0].activeSelf);
         Assert.True(machine.objectsToEnable[0].activeSelf && On(Modules.FULLBODYXRAY));
+        machine.objectsToEnable[0].SetActive(false);
+        Host.Run(1);
+        Assert.False(machine.objectsToEnable[0].activeSelf); // it started once
 
         var panel = Scenes.Make<RectTransform>("XrayPanel");
         var image = Scenes.Make<Image>("XrayImage", panel);

@@ -65,8 +65,9 @@ public class ObjectEventTests : GameTest
         var wait = Make("Wait").AddComponent<OnEnablewait>();
         GameObject[] switched = { Make("On", false), Make("Off") };
         (wait.On, wait.Off) = (switched[..1], switched[1..]);
-        var fade = Make("Fade");
+        var fade = Make("Fade", false);
         var alpha = (fade.AddComponent<ImageFade>().image = fade.AddComponent<Image>()).canvasRenderer;
+        fade.SetActive(true);
         var bomb = Make("Bomb");
         bomb.AddComponent<autoDestroy>().time = 1.5f;
         Host.Run(1.48f);
@@ -77,6 +78,8 @@ public class ObjectEventTests : GameTest
         Assert.Equal(new[] { true, false, true }, switched.Append(fade).Select(o => o.activeSelf));
         Host.Run(0.5f);
         Assert.False(fade.activeSelf);
+        fade.SetActive(true);
+        Assert.Equal(1, alpha.GetAlpha());
         switched[0].SetActive(false);
         wait.enabled = false;
         wait.enabled = true;

@@ -188,11 +188,11 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>The nearest enabled box collider of an active object along the ray.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
+        /// <summary>The nearest enabled box collider of an active object along the ray, within maxDistance.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
-            float best = float.MaxValue;
+            float best = maxDistance;
             Vector3 d = direction.normalized;
             foreach (var go in Engine.objects)
             {

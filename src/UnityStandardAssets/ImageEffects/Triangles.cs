@@ -33,6 +33,8 @@ namespace UnityStandardAssets.ImageEffects {
 		static Mesh[] GetMeshes(int totalWidth, int totalHeight) {
 			if (HasMeshes() && currentTris == totalWidth * totalHeight)
 				return meshes;
+			// The meshes of the old size are destroyed before the new ones are built.
+			Cleanup();
 
 			// 21666 triangles use 64998 vertices, just under the 65535 limit of 16-bit mesh
 			// indices.
