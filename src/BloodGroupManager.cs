@@ -245,14 +245,14 @@ public class BloodGroupManager : ModuleParent
     {
         if (value == currentBloodIndex)
         {
-            char[] array = bloodType.ToString().ToCharArray();
-            bloodTypeText.text = array[0].ToString();
+            char[] letters = bloodType.ToString().ToCharArray();
+            bloodTypeText.text = letters[0].ToString();
 
-            for (int i = 1; i < array.Length; i++)
+            for (int i = 1; i < letters.Length; i++)
             {
                 // The space goes before Positive or Negative: "AB Positive".
-                if (array[i] == 'P' || array[i] == 'N') bloodTypeText.text += " ";
-                bloodTypeText.text += array[i].ToString();
+                if (letters[i] == 'P' || letters[i] == 'N') bloodTypeText.text += " ";
+                bloodTypeText.text += letters[i].ToString();
             }
 
             bloodTypeText.color = Color.white;
@@ -304,9 +304,9 @@ public class BloodGroupManager : ModuleParent
         fillSlider.gameObject.SetActive(false);
         animations[animationIndex].SetActive(false);
         bloodFlaskAnimator.enabled = false;
-        foreach (Toggle bloodType in totalBloodTypes)
+        foreach (Toggle toggle in totalBloodTypes)
         {
-            bloodType.interactable = false;
+            toggle.interactable = false;
         }
         recordButton.interactable = false;
 
@@ -335,9 +335,9 @@ public class BloodGroupManager : ModuleParent
 
     public void EnableBloodTypeToggles()
     {
-        foreach (Toggle bloodType in totalBloodTypes)
+        foreach (Toggle toggle in totalBloodTypes)
         {
-            bloodType.interactable = true;
+            toggle.interactable = true;
         }
     }
 

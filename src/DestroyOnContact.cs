@@ -20,8 +20,8 @@ public class DestroyOnContact : MonoBehaviour
         BloodGroupManager.instance.animations[BloodGroupManager.instance.animationIndex].SetActive(false);
         // Picks the blood group at random; Random.Range with ints excludes the upper bound, so the
         // result is 0 to Length-1.
-        int totalBloodTypes = Random.Range(0, BloodGroupManager.instance.totalBloodTypes.Length);
-        BloodGroupManager.currentBloodIndex = totalBloodTypes;
+        int bloodIndex = Random.Range(0, BloodGroupManager.instance.totalBloodTypes.Length);
+        BloodGroupManager.currentBloodIndex = bloodIndex;
         BloodGroupManager.instance.enableRecording = true;
 
         BloodGroupManager.instance.Record(true);

@@ -22,18 +22,18 @@ public class ModulesManager : MonoBehaviour
 
     public void EnableModule(Modules type)
     {
-        int enabled=0;
+        int enabledCount=0;
         // The canvas uses the module camera before any module is shown.
         SwitchCanvasToScreenSpace();
         for (int i = 0; i < moduleType.Length; i++)
         {
             // Only the first match is enabled; later entries of the same type stay off.
-            if (moduleType[i].GetComponent<ModuleType>().type == type && enabled==0)
+            if (moduleType[i].GetComponent<ModuleType>().type == type && enabledCount==0)
             {
                 moduleType[i].SetActive(true);
                 // Each module entry must have ModuleType and ModuleParent, or this throws.
                 activeModule = moduleType[i].GetComponent<ModuleParent>();
-                enabled++;
+                enabledCount++;
                 
             }
         }

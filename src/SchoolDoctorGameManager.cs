@@ -127,12 +127,12 @@ public class SchoolDoctorGameManager : MonoBehaviour
         SetObjectiveTextRoutine(text);
     }
 
-    void DestroyAllExceptIndex(CustomSceneManager[] scene, int index)
+    void DestroyAllExceptIndex(CustomSceneManager[] scenes, int index)
     {
-        for (int i = 0; i < scene.Length; i++)
+        for (int i = 0; i < scenes.Length; i++)
         {
             if (i != index)
-                Destroy(scene[i].gameObject);
+                Destroy(scenes[i].gameObject);
 
         }
     }

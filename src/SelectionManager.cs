@@ -134,8 +134,8 @@ public class SelectionManager : MonoBehaviour {
     /// </summary>
     void RightButtonPressed()
     {
-        int totalTextures = changeMultipleTextures ? multipleTexturesToChange.Length - 1 : texturesToChange.Count - 1;
-        if (currentTextureIndex < totalTextures)
+        int lastIndex = changeMultipleTextures ? multipleTexturesToChange.Length - 1 : texturesToChange.Count - 1;
+        if (currentTextureIndex < lastIndex)
         {
             currentTextureIndex++;
         }
@@ -161,11 +161,11 @@ public class SelectionManager : MonoBehaviour {
     /// The argument is true when the item is unlocked: Next is shown, and the video button and lock
     /// overlay are hidden.
     /// </summary>
-    void UnlockObject(bool lockItem)
+    void UnlockObject(bool unlocked)
     {
-        nextButton.SetActive(lockItem);
-        watchVideoButton.SetActive(!lockItem);
-        lockedCanvas.SetActive(!lockItem);
+        nextButton.SetActive(unlocked);
+        watchVideoButton.SetActive(!unlocked);
+        lockedCanvas.SetActive(!unlocked);
     }
 
     /// <summary>

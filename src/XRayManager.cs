@@ -58,9 +58,9 @@ public class XRayManager : ModuleParent
         fillSlider.value = 0;
     }
 
-    public void CheckIntersection(Vector3 a,Vector3 b)
+    public void CheckIntersection(Vector3 triggerPosition,Vector3 imagePosition)
     {
-        float distance = Vector3.Distance(a, b);
+        float distance = Vector3.Distance(triggerPosition, imagePosition);
 
         print(distance);
 

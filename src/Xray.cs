@@ -94,9 +94,9 @@ public class xRay : MonoBehaviour {
     /// <summary>
     /// Stores the pressed button; Update keeps moving the image until Pointer_Up clears it.
     /// </summary>
-    public void Pointer_Down(GameObject a)
+    public void Pointer_Down(GameObject button)
     {
-        obj = a;
+        obj = button;
     }
     public void Pointer_Up()
     {

@@ -57,20 +57,20 @@ public class YellowToothCheck : MonoBehaviour
                     }
                     else
                     {
-                        bool boll = true;
+                        bool isNewTooth = true;
                         for (int i = 0; i < DiableYellowTeethList.Count; i++)
                         {
                             if (DiableYellowTeethList[i].gameObject == item)
                             {
                                 Debug.Log("Trying to Compaire here with bool True");
 
-                                boll = false;
+                                isNewTooth = false;
                             }
                         }
-                        if (boll == true)
+                        if (isNewTooth == true)
                         {
                             DiableYellowTeethList.Add(item.GetComponent<Image>());
-                            boll = true;
+                            isNewTooth = true;
                         }
                     }
 

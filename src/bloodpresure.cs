@@ -35,10 +35,10 @@ public class bloodpresure : MonoBehaviour
     public void DownState()
     {
         Hand.SetActive(false);
-        Vector3 v = new Vector3(1, RedBar.transform.localScale.y + Limit, 1);
+        Vector3 targetScale = new Vector3(1, RedBar.transform.localScale.y + Limit, 1);
         if (RedBar.transform.localScale.y < 9.5)
         {
-            iTween.ScaleTo(RedBar, v, 1);
+            iTween.ScaleTo(RedBar, targetScale, 1);
         }
     }
     public void UpState()
@@ -48,15 +48,15 @@ public class bloodpresure : MonoBehaviour
         // 0.3 and the hint hand comes back.
         if (RedBar.transform.localScale.y > 6.4f)
         {
-            Vector3 v = new Vector3(1, RedBar.transform.localScale.y - Limit, 1);
-            iTween.ScaleTo(RedBar, v, 1);
+            Vector3 targetScale = new Vector3(1, RedBar.transform.localScale.y - Limit, 1);
+            iTween.ScaleTo(RedBar, targetScale, 1);
             StartCoroutine(Checked());
         }
         else
         {
             Hand.SetActive(true);
-            Vector3 m = new Vector3(1, RedBar.transform.localScale.y - 0.3f, 1);
-            iTween.ScaleTo(RedBar, m, 1);
+            Vector3 targetScale = new Vector3(1, RedBar.transform.localScale.y - 0.3f, 1);
+            iTween.ScaleTo(RedBar, targetScale, 1);
         }
     }
 

@@ -10,7 +10,7 @@ public class timming : MonoBehaviour
     float   minutes;
     float   hours;
     float   seconds;
-    public static int         a;
+    public static int         secondsLeft;
     public static bool minustime;
     bool fail;
 
@@ -34,13 +34,13 @@ public class timming : MonoBehaviour
         // The countdown uses scaled time, so it stops while timeScale is 0.
         count -= Time.deltaTime;
 
-        a = (int)count;
+        secondsLeft = (int)count;
 
         TimeSlider.value = count;
 
-        // The cast truncates toward zero, so a is 0 for any count between -1 and 1. LevelFailed is
+        // The cast truncates toward zero, so secondsLeft is 0 for any count between -1 and 1. LevelFailed is
         // called once in that window, as fail is then set.
-        if (a == 0 && !fail)
+        if (secondsLeft == 0 && !fail)
         {
             fail = true;
             Debug.Log("Level Failed For Time Over");
