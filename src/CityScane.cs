@@ -62,6 +62,6 @@ public class CityScane : MonoBehaviour
         yield return new WaitForSeconds(3.0f);
         yield return new WaitForSeconds(0.5f);
             // Hides the grandparent object 3.5 seconds after completion.
-            transform.gameObject.transform.parent.transform.parent.transform.gameObject.SetActive(false);
+            transform.parent.parent.gameObject.SetActive(false);
     }
 }

@@ -21,7 +21,7 @@ public class Destroyer : MonoBehaviour {
 			{
 
 				//instantiate our explode FX
-				GameObject fx = (GameObject)Instantiate(explodeFX, other.gameObject.transform.position, Quaternion.identity);
+				Instantiate(explodeFX, other.gameObject.transform.position, Quaternion.identity);
 				
 				
 				//destroy our regular NPC game object

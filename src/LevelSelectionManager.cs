@@ -51,7 +51,7 @@ public class LevelSelectionManager : MonoBehaviour
     {
         loadingImage.SetActive(true);
         // Starts loading and shows the loading image; the loader is not awaited.
-        AsyncOperation aSync = SceneManager.LoadSceneAsync("Gameplay");
+        SceneManager.LoadSceneAsync("Gameplay");
         
         yield return null;
     }

@@ -42,7 +42,7 @@ public class ToolDrage : MonoBehaviour {
 		// The parent's scale at Start is restored on release; while dragging, the parent is scaled
 		// to 1.
 		downScale = gameObject.transform.parent.GetComponent<RectTransform> ().localScale;
-		upScale = new Vector3 (1, 1, 1);
+		upScale = Vector3.one;
 
 
 	}
@@ -75,10 +75,10 @@ public class ToolDrage : MonoBehaviour {
 		// Adds the pointer delta straight to the world position; for example, delta (4, -2) moves
 		// it 4 right and 2 down. This only tracks the pointer where world units equal screen
 		// pixels.
-		Vector3 _new = rect.position;
-		_new.x += pointer.delta.x;
-		_new.y += pointer.delta.y;
-		rect.position = _new;
+		Vector3 position = rect.position;
+		position.x += pointer.delta.x;
+		position.y += pointer.delta.y;
+		rect.position = position;
 	}
 
 	//! When Using user Release the tool on Player end 
@@ -113,12 +113,12 @@ public class ToolDrage : MonoBehaviour {
 		if (gameObject.GetComponent<Collider2D> ().bounds.Intersects (ColliderObj.GetComponent<Collider2D> ().bounds) && YellowTeeth) {
 			// YellowTeeth lowers child 0's alpha by one per second of overlap, so it loses about
 			// 0.5 after half a second.
-			Color _color = ColliderObj.transform.GetChild (0).transform.GetComponent<Image> ().color;
+			Color color = ColliderObj.transform.GetChild (0).transform.GetComponent<Image> ().color;
 			Vector3 particlePos = new Vector3 (ColliderObj.GetComponent<Collider2D> ().bounds.center.x, ColliderObj.GetComponent<Collider2D> ().bounds.center.y, Particl.transform.position.z);
 			// One particle is spawned on every frame of overlap, at the prefab's own z.
 			Instantiate (Particl, particlePos, Quaternion.identity);
-			_color.a -= Time.deltaTime;
-			ColliderObj.transform.GetChild (0).transform.GetComponent<Image> ().color = _color;
+			color.a -= Time.deltaTime;
+			ColliderObj.transform.GetChild (0).transform.GetComponent<Image> ().color = color;
 			Debug.Log ("i am in Update");
 
 			if (!GetComponent<AudioSource> ().isPlaying) {
@@ -152,11 +152,11 @@ public class ToolDrage : MonoBehaviour {
 		//!DrillTool Functionalty 
 		if (gameObject.GetComponent<Collider2D> ().bounds.Intersects (ColliderObj.GetComponent<Collider2D> ().bounds) && DrillTool) {
 			Instantiate (Particl, ColliderObj.GetComponent<Collider2D> ().bounds.center, Quaternion.identity);
-			Color _color = ColliderObj.GetComponent<Image> ().color;
+			Color color = ColliderObj.GetComponent<Image> ().color;
 			// The drill fades ColliderObj's own Image at two alpha per second, taking it from 1 to
 			// 0 in half a second.
-			_color.a -= Time.deltaTime * 2;
-			ColliderObj.GetComponent<Image> ().color = _color;
+			color.a -= Time.deltaTime * 2;
+			ColliderObj.GetComponent<Image> ().color = color;
 			GetComponent<Animator> ().enabled = true;
 		}
 

@@ -127,15 +127,13 @@ public class WoundedLeg : ModuleParent
     /// </summary>
     IEnumerator CheckIfCottonApplying(GameObject cotton)
     {
-        GameObject tempCotton = cotton;
-
         Color cottonAppliedColor = cottonAppliedImage.color;
 
-        Vector3 oldPosition = tempCotton.transform.position;
+        Vector3 oldPosition = cotton.transform.position;
 
         yield return new WaitForSeconds(0.2f);
 
-        Vector3 newPosition = tempCotton.transform.position;
+        Vector3 newPosition = cotton.transform.position;
 
         if (oldPosition != newPosition)
         {
@@ -176,8 +174,8 @@ public class WoundedLeg : ModuleParent
         fillSlider.value = 0;
         fillSlider.gameObject.SetActive(false);
 
-        HealingManager.instance.ApplyCottonAnimation.gameObject.SetActive(false);
-        HealingManager.instance.InjectionAnimation.gameObject.SetActive(true);
+        HealingManager.instance.ApplyCottonAnimation.SetActive(false);
+        HealingManager.instance.InjectionAnimation.SetActive(true);
         HealingManager.instance.Injection.GetComponent<BoxCollider2D>().enabled = true;
         HealingManager.instance.injectionImage.raycastTarget = true;
 
@@ -306,7 +304,7 @@ public class WoundedLeg : ModuleParent
     void WoundStapled()
     {
         stapleButton.gameObject.SetActive(false);
-        HealingManager.instance.bandageAnimation.gameObject.SetActive(true);
+        HealingManager.instance.bandageAnimation.SetActive(true);
         HealingManager.instance.ResetStaplerPosition();
         fillSlider.value = 0;
         fillSlider.gameObject.SetActive(false);
@@ -357,7 +355,7 @@ public class WoundedLeg : ModuleParent
 
         // Example: at index 0 a value of 33.4 is not above 33, but 66.2 passes because 66 % 33 is
         // 0.
-        if (fillSlider.value > stichingValue && (int)(fillSlider.value % 33) == 0)
+        if (fillSlider.value > stichingValue && (int)(fillSlider.value % multiplyValue) == 0)
         {
             valueReached = true;
         }
@@ -402,7 +400,7 @@ public class WoundedLeg : ModuleParent
                 // step is done.
                 yield return new WaitForSeconds(5);
                 
-                HealingManager.instance.ApplyCottonAnimation.gameObject.SetActive(false);
+                HealingManager.instance.ApplyCottonAnimation.SetActive(false);
                 fillSlider.enabled = false;
 
                 // Set before the scene callbacks so they see the healing as complete.
