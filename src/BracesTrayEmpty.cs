@@ -19,7 +19,7 @@ public class BracesTrayEmpty : MonoBehaviour {
 		// objective appear, and the tooth colliders turn on.
 		if(gameObject.transform.childCount == 0 && !ischeck)
 		{
-			iTween.MoveTo(gameObject, new Vector3(0, 0, 0), 1f);
+			iTween.MoveTo(gameObject, Vector3.zero, 1f);
 			ischeck = true;
 			ruberTray.SetActive(true);
 			UIManager.Instant.ObjectivePanel.SetActive(true);

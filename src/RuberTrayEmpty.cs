@@ -27,7 +27,7 @@ public class RuberTrayEmpty : MonoBehaviour {
 			ItemToOff [i].SetActive (false);
 		}
 		for (int j = 0; j < TeethStreat.Length; j++) {
-			TeethStreat[j].transform.eulerAngles = new Vector3 (0, 0, 0);
+			TeethStreat[j].transform.eulerAngles = Vector3.zero;
 		}
 	}
 }
